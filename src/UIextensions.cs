@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public static class UIExtensions {
+	public static void SetOpacity()
+	{
+		
+	}
+}
