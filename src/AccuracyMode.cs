@@ -29,7 +29,7 @@ public class AccuracyMode : ClassicMode {
     }
 
     void Cannon_OnShoot(Projectile projectile) {
-        if (projectile.Type == ProjectileTypes.Tomato) {
+        if (projectile.Type == ProjectileTypes.Boot) {
             // Clamped so extra shots never push the count below zero.
             this.ammo = Mathf.Max(0, this.ammo - 1);
             this.UIManager.UpdateAmmo(this.ammo);
@@ -37,7 +37,7 @@ public class AccuracyMode : ClassicMode {
     }
 
     public override void OnDonaldHit(Donald donald, Projectile projectile) {
-        if (projectile.Type == ProjectileTypes.Tomato) {
+        if (projectile.Type == ProjectileTypes.Boot) {
             this.ammo++;
             this.UIManager.UpdateAmmo(this.ammo);
         }

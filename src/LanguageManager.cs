@@ -23,6 +23,9 @@ public static class LanguageManager {
 	private const string SPANISH_FILE = "Language/es";
 	private const string ENGLISH_FILE = "Language/en"; 
 
+	public const int SPANISH = 1;
+	public const int ENGLISH = 2;
+
 	private static XDocument document;
 	/// <summary>
 	/// Stays -1 until SetLanguage has been called.

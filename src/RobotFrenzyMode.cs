@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using GooglePlayGames;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public class RobotFrenzyMode : ClassicMode {

@@ -1,0 +1,3 @@
+public enum GameModes {
+    Classic, Story, Accuracy, RobotFrenzy
+}

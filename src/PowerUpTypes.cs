@@ -1,0 +1,3 @@
+public enum PowerUpTypes {
+    None, TomatoGun, CakeGun, SlowTime
+}

@@ -1,0 +1,3 @@
+public enum ProjectileTypes {
+    Boot, Tomatoe, Cake
+}

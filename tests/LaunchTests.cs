@@ -1,0 +1,20 @@
+using Xunit;
+
+public class LaunchTests : Host
+{
+    [Fact]
+    public void MenuShowsSpanishTextsSavedRecordsAndSignsIn()
+    {
+        Scores.Data.score = 12;
+        Scores.Save();
+        Scores.Data = new ScoreData();
+
+        string launch = Launch();
+        string shown = Run("show");
+
+        Assert.Contains("Play Games: signed in", launch);
+        Assert.Contains("buttonClassicMode: Clásico", shown);
+        Assert.Contains("labelClassicHighScore: 12", shown);
+        Assert.Contains("muteToggle: off", shown);
+    }
+}
