@@ -41,21 +41,32 @@ public abstract class Host : IDisposable
     }
 
     protected static UIManager Ui { get { return Object.FindObjectOfType<UIManager>(); } }
+    protected static GameController Controller { get { return Object.FindObjectOfType<GameController>(); } }
     protected static Donald[] Enemies { get { return Object.FindObjectsOfType<Donald>().Where(d => !d.Dead).ToArray(); } }
+    protected static bool OnScreen(GameObject panel) { return panel.transform.localPosition.x == 0; }
 
-    // Throws a boot at the lowest living enemy, aimed where it will be when the boot gets there.
+    protected string Tap(Vector2 world)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(world);
+        return Run("tap " + screen.x + " " + screen.y);
+    }
+
+    // Throws at the lowest living enemy, aimed where it will be when the boot gets there, or waits.
     protected string ShootLowest()
     {
+        if (Enemies.Length == 0)
+            return Run("wait 0.3");
         Donald target = Enemies.OrderBy(d => d.transform.position.y).First();
-        Vector2 at = target.transform.position;
-        Vector2 velocity = target.GetComponent<Rigidbody2D>().velocity;
-        float flight = (at - new Vector2(0, -3.2f)).Magnitude() / 8;
-        Vector3 screen = Camera.main.WorldToScreenPoint(at + velocity * flight);
-        return Run("tap " + screen.x + " " + screen.y, "wait 0.3");
+        Vector2 at = target.transform.position, velocity = target.GetComponent<Rigidbody2D>().velocity;
+        float dx = at.x, dy = at.y + 3.2f;
+        return Tap(at + velocity * ((float)Math.Sqrt(dx * dx + dy * dy) / 8)) + Run("wait 0.26");
     }
-}
 
-static class VectorExtensions
-{
-    public static float Magnitude(this Vector2 v) { return (float)Math.Sqrt(v.x * v.x + v.y * v.y); }
+    protected string PlayUntil(Func<bool> done)
+    {
+        string log = "";
+        for (int i = 0; i < 1000 && !done(); i++)
+            log += ShootLowest();
+        return log;
+    }
 }

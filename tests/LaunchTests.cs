@@ -9,10 +9,10 @@ public class LaunchTests : Host
         Scores.Save();
         Scores.Data = new ScoreData();
 
-        string launch = Launch();
+        Launch();
         string shown = Run("show");
 
-        Assert.Contains("Play Games: signed in", launch);
+        Assert.True(GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated());
         Assert.Contains("buttonClassicMode: Clásico", shown);
         Assert.Contains("labelClassicHighScore: 12", shown);
         Assert.Contains("muteToggle: off", shown);
