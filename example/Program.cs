@@ -277,6 +277,7 @@ public static class Program
                 element.GetComponent<RectTransform>().anchoredPosition = new Vector2(-500, 0);
             field.SetValue(ui, field.FieldType == typeof(GameObject) ? element : (object)element.GetComponent(field.FieldType));
         }
+        ui.labelScore.text = "0";
         ui.PowerUpBar.rectTransform.sizeDelta = new Vector2(200, 20);
         ui.buttonPause.rectTransform.anchoredPosition = new Vector2(200, 390);
         ui.buttonPause.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(80, 60);

@@ -31,7 +31,7 @@ namespace Lean
 
         public void FastDespawn(GameObject clone)
         {
-            if (clone == null || cache.Contains(clone))
+            if (clone == null)
                 return;
             clone.SendMessage("OnDespawn");
             clone.SetActive(false);
