@@ -57,16 +57,8 @@ namespace UnityEngine
 
         static void DestroyPending()
         {
-            foreach (Object o in destroys.ToArray())
-            {
-                if (o is GameObject g)
-                    g.DestroyTree();
-                else if (o is Component c)
-                {
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
-                }
-            }
+            foreach (GameObject g in destroys.OfType<GameObject>().ToArray())
+                g.DestroyTree();
             destroys.Clear();
         }
     }
