@@ -68,7 +68,7 @@ public class DonaldManager : MonoBehaviour {
     public void OnHit(Donald donald, Projectile projectile) {
         // Weak and boss enemies, and a strong one on its killing hit, play the face sound; other
         // strong hits play the metal sound.
-        if (donald.type == Donald.DonaldTypes.Weak || donald.type == Donald.DonaldTypes.Boss || donald.Lives == 0)
+        if (donald.type == Donald.DonaldTypes.Weak || donald.type == Donald.DonaldTypes.Boss || donald.Lives <= 0)
             this.soundFaceHit.Play();
         else
             this.soundMetalHit.Play();

@@ -148,7 +148,7 @@ public class StoryMode : GameMode {
 				incrementalData.MaxSpawnTimeIncrement);
 
 			donaldsCapacity = Mathf.Clamp (donaldsCapacity + incrementalData.DonaldCapacityIncrement, 0, 
-				incrementalData.MaxDonaldCapacityIncrement);
+				waveData.donaldsPerWave + incrementalData.MaxDonaldCapacityIncrement);
 		}
 
 		UIManager.UpdateWave (currentWave, waveData.totalWaves, 

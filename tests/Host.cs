@@ -59,7 +59,7 @@ public abstract class Host : IDisposable
         Donald target = Enemies.OrderBy(d => d.transform.position.y).First();
         Vector2 at = target.transform.position, velocity = target.GetComponent<Rigidbody2D>().velocity;
         float dx = at.x, dy = at.y + 3.2f;
-        return Tap(at + velocity * ((float)Math.Sqrt(dx * dx + dy * dy) / 8)) + Run("wait 0.26");
+        return Tap(at + velocity * ((float)Math.Sqrt(dx * dx + dy * dy) / 8)) + Run("wait 0.15");
     }
 
     protected string PlayUntil(Func<bool> done)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -15,6 +16,7 @@ public class StoryTests : Host
         Assert.NotEmpty(Enemies);
 
         bool strongEarly = false, strongLater = false, boss = false;
+        int secondWave = 0;
         PlayUntil(() =>
         {
             bool early = Ui.labelWave.text.StartsWith("Oleada 1 ") || Ui.labelWave.text.StartsWith("Oleada 2 ");
@@ -22,11 +24,14 @@ public class StoryTests : Host
             strongEarly |= early && strong;
             strongLater |= !early && strong;
             boss |= Enemies.Any(d => d.type == Donald.DonaldTypes.Boss);
+            if (Ui.labelWave.text.StartsWith("Oleada 2 "))
+                secondWave = Math.Max(secondWave, Enemies.Length);
             return OnScreen(Ui.panelStoryGameOver);
         });
         Assert.False(strongEarly);
         Assert.True(strongLater);
         Assert.True(boss);
+        Assert.True(secondWave > 1);
         Assert.Equal(10, Scores.Data.storyHighestLevel);
         string shown = Run("wait 1.5", "show");
         Assert.Contains("panelStoryLblTitle: ¡Victoria!", shown);
