@@ -55,7 +55,7 @@ public class AccuracyMode : ClassicMode {
         Scores.Save();
 
         if (PlayGamesPlatform.Instance.IsAuthenticated()) {
-            PlayGamesPlatform.Instance.ReportScore((long) Scores.Data.accuracyScore, "LEADERBOARD_ID_ACCURACY", (bool success) => {
+            PlayGamesPlatform.Instance.ReportScore(Scores.Data.accuracyScore, "LEADERBOARD_ID_ACCURACY", (bool success) => {
                 Debug.Log("Posted score status: " + success);
             });
         }

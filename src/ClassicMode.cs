@@ -209,7 +209,7 @@ public class ClassicMode : GameMode {
         Scores.Save();
 
         if (PlayGamesPlatform.Instance.IsAuthenticated()) {
-            PlayGamesPlatform.Instance.ReportScore((long) Scores.Data.score, "LEADERBOARD_ID_CLASSIC", (bool success) => {
+            PlayGamesPlatform.Instance.ReportScore(Scores.Data.score, "LEADERBOARD_ID_CLASSIC", (bool success) => {
                 Debug.Log("Posted score status: " + success);
             });
         }

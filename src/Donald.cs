@@ -106,7 +106,7 @@ public class Donald : VerticalMovement {
                     } else if (this.InitialLives > 1) {
                         // Tint fades from white toward red as lives drop; with 3 initial lives and
                         // 2 left, factor is 2/3.
-                        float factor = 1.0f / (float) this.InitialLives  * (float) this.Lives;
+                        float factor = 1.0f / this.InitialLives * this.Lives;
                         this.skeletonAnimation.Skeleton.SetColor(new Color(1, factor, factor, 1));
                     }
                 } else if (collider.gameObject.tag == "Base")

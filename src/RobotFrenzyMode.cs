@@ -31,7 +31,7 @@ public class RobotFrenzyMode : ClassicMode {
         Scores.Save();
 
         if (PlayGamesPlatform.Instance.IsAuthenticated()) {
-            PlayGamesPlatform.Instance.ReportScore((long) Scores.Data.robotFrenzyScore, "LEADERBOARD_ID_ROBOT_FRENZY", (bool success) => {
+            PlayGamesPlatform.Instance.ReportScore(Scores.Data.robotFrenzyScore, "LEADERBOARD_ID_ROBOT_FRENZY", (bool success) => {
                 Debug.Log("Posted score status: " + success);
             });
         }
