@@ -39,22 +39,22 @@ public static class LanguageManager {
 	//Loads XML file according to Language argument
 	public static void SetLanguage(int languageID){
 		
-		// Any id other than 1 or 2 falls back to Spanish and stores 1.
+		// Any other id falls back to Spanish and stores SPANISH.
 		language = languageID;
 
 		string path;
 
 		switch(languageID)
 		{
-		case 1:
+		case SPANISH:
 			path = SPANISH_FILE;
 			break;
-		case 2:
+		case ENGLISH:
 			path = ENGLISH_FILE;
 			break;
 		default:
 			path = SPANISH_FILE;
-			language = 1;
+			language = SPANISH;
 			break;
 		}
 

@@ -264,9 +264,9 @@ public class UIManager : MonoBehaviour
         muteToggle.isOn = PlayerPrefs.GetInt("muted", 0) == 1;
         AudioListener.pause = muteToggle.isOn;
 
-        // The toggle is on only when the stored language is 2. A missing key reads as 1, so the
-        // toggle starts off.
-        languageToggle.isOn = PlayerPrefs.GetInt("language", 1) == 2;
+        // The toggle is on only when the stored language is English. A missing key reads as
+        // Spanish, so the toggle starts off.
+        languageToggle.isOn = PlayerPrefs.GetInt("language", LanguageManager.SPANISH) == LanguageManager.ENGLISH;
     }
 
     #region Score UI
