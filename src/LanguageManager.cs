@@ -59,9 +59,9 @@ public static class LanguageManager {
 		}
 
 		//load specific file and parse it 
-		TextAsset titleText = Resources.Load<TextAsset>(path);
+		TextAsset languageFile = Resources.Load<TextAsset>(path);
 		// Replaces the loaded document, so it must be called before any GetText.
-		document = XDocument.Parse(titleText.text);
+		document = XDocument.Parse(languageFile.text);
 	}
 
 
@@ -89,9 +89,7 @@ public static class LanguageManager {
 			return string.Empty;
 		}
 
-		var theElem = values.ElementAt(id);
-
-		return theElem.Value;
+		return values.ElementAt(id).Value;
 	}
 
 }

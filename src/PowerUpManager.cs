@@ -78,8 +78,7 @@ public class PowerUpManager : MonoBehaviour {
 	public PowerUp SpawnPowerUp (float offsetX, float scale) {
 		// Spawns at the marker, then reparents. Only x is overridden, so y and z keep the local
 		// values left by the reparenting.
-		GameObject prefab = this.powerUpsPool.FastSpawn (this.spawnMarker.transform.position);
-		PowerUp powerUp = prefab.GetComponent<PowerUp> ();
+		PowerUp powerUp = this.powerUpsPool.FastSpawn (this.spawnMarker.transform.position).GetComponent<PowerUp> ();
 		powerUp.transform.parent = this.container.transform;
 		powerUp.transform.localPosition = new Vector3 (offsetX, powerUp.transform.localPosition.y, powerUp.transform.localPosition.z);
 		powerUp.transform.localScale = new Vector3 (scale, scale, scale);
@@ -121,7 +120,6 @@ public class PowerUpManager : MonoBehaviour {
 	public void Unequip () {
 		if (Equipped) {
 			// Stop counter.
-			_remainingTime = 0.0f;
 			_remainingTime = 0.0f;
 
 			// Updates UI.

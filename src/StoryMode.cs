@@ -151,8 +151,7 @@ public class StoryMode : GameMode {
 				waveData.donaldsPerWave + incrementalData.MaxDonaldCapacityIncrement);
 		}
 
-		UIManager.UpdateWave (currentWave, waveData.totalWaves, 
-			new TweenCallback (EnableWave));
+		UIManager.UpdateWave (currentWave, waveData.totalWaves, EnableWave);
 	}
 
 	private void EnableWave () {
