@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using UnityEngine.UI;
 
 /// <summary>
-/// Statis language manager 
+/// Static language manager 
 /// Default idiom Spanish
 /// English and Spanish supported
 ///

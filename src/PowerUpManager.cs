@@ -123,7 +123,7 @@ public class PowerUpManager : MonoBehaviour {
 			_remainingTime = 0.0f;
 
 			// Updates UI.
-			uiManager.DIsablePowerUpUIElements ();
+			uiManager.DisablePowerUpUIElements ();
 
 			// Specific power ups.
 			cannon.EquipedWeapon = ProjectileTypes.Boot;

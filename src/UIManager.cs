@@ -447,7 +447,7 @@ public class UIManager : MonoBehaviour
         PowerUpBar.enabled = true;
     }
 
-    public void DIsablePowerUpUIElements()
+    public void DisablePowerUpUIElements()
     {
         PowerUpIcon.enabled = false;
         PowerUpBarBackground.enabled = false;
